@@ -70,7 +70,7 @@ namespace System.ServiceModel.DomainServices.Client
         }
     }
 
-    [DataContract(Namespace = "DomainServices")]
+    [DataContract]
     public sealed class DomainServiceFault
     {
     }

@@ -5,7 +5,6 @@ namespace System.ServiceModel.DomainServices.Client
     using System.Linq;
     using System.Reflection;
     using System.Threading;
-    using System.Threading.Tasks;
 
     public abstract class DomainContext
     {

@@ -1,7 +1,6 @@
 // Stand-in for the Silverlight plug-in runtime: the hosting web page and its script.
 namespace System.Windows.Browser
 {
-    using System;
 
     public static class HtmlPage
     {

@@ -4,7 +4,6 @@ namespace Silverlight
 {
     using System;
     using System.Collections;
-    using System.Linq;
     using System.Runtime.ExceptionServices;
     using System.Threading;
     using System.Windows;
