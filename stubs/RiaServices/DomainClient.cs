@@ -52,9 +52,6 @@ namespace System.ServiceModel.DomainServices.Client
         [DataMember]
         public IEnumerable<Entity> IncludedResults { get; set; }
 
-        [DataMember]
-        public int TotalCount { get; set; }
-
         internal abstract IEnumerable<Entity> RootEntities { get; }
     }
 

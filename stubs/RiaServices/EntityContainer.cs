@@ -51,11 +51,6 @@ namespace System.ServiceModel.DomainServices.Client
 
         internal EntitySetOperations Operations { get; }
 
-        public int Count
-        {
-            get { return this.entities.Count; }
-        }
-
         internal Entity Merge(Entity entity)
         {
             if (this.byIdentity.TryGetValue(entity.GetIdentity(), out Entity loaded))

@@ -116,7 +116,7 @@ namespace System.Windows
             this.Handled = handled;
         }
 
-        public Exception ExceptionObject { get; set; }
+        public Exception ExceptionObject { get; }
 
         public bool Handled { get; set; }
     }
