@@ -73,8 +73,7 @@ namespace PanelBar_RIAServices.Web
             this.ValidateMethod("GetCustomersQuery", null);
             // The flags passed here are false, then true; the query has no side effects and can be
             // composed further on the client.
-            EntityQuery<Customer> query = this.CreateQuery<Customer>("GetCustomers", null, false, true);
-            return query;
+            return this.CreateQuery<Customer>("GetCustomers", null, false, true);
         }
 
         /// <summary>
@@ -85,8 +84,7 @@ namespace PanelBar_RIAServices.Web
             this.ValidateMethod("GetOrdersQuery", null);
             // Same query shape as GetCustomersQuery, reading the Orders set through the GetOrders
             // operation.
-            EntityQuery<Order> query = this.CreateQuery<Order>("GetOrders", null, false, true);
-            return query;
+            return this.CreateQuery<Order>("GetOrders", null, false, true);
         }
 
         /// <summary>
